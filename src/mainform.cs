@@ -773,6 +773,10 @@ namespace SLS
                 ds_preparat.Tables[0].DefaultView.RowFilter = "not ["+"LatTitle"+"] is null";
                 if (t2 != "") dataGrid1.BindingContext[ds_preparat.Tables[0]].Position = ds_preparat.Tables[0].DefaultView.Find(t2);
             }
+            // A new MappingName alone does not rebind the column under Mono: it reads the column
+            // of that name from here on.
+            dataGrid1.TableStyles[0].GridColumnStyles[0].PropertyDescriptor = cm.GetItemProperties().Find(dataGrid1.TableStyles[0].GridColumnStyles[0].MappingName, true);
+            dataGrid1.Invalidate();
 			dataGrid1.Select(dataGrid1.CurrentRowIndex);
             Cursor.Current = Cursors.Default;
 		}
