@@ -276,12 +276,13 @@ namespace SLS
 			return false;
 		}
 		/// <summary>
-		/// Acts only on the grid that has focus, and only if its tab was not removed. The focused
-		/// grid's current row picks the entry to show in the main window.
+		/// Acts only on the grid that has focus, itself or in the cell it edits, and only if its tab
+		/// was not removed. The focused grid's current row picks the entry to show in the main
+		/// window.
 		/// </summary>
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
-			if(tabPage1!=null && dataGrid1.Focused)
+			if(tabPage1!=null && dataGrid1.ContainsFocus)
 			{
 				extfindform.mainform.tabControl1.SelectedIndex=0;		//лекарства
 				System.Windows.Forms.CurrencyManager cm = (System.Windows.Forms.CurrencyManager)dataGrid1.BindingContext[ds_preparat.Tables[0]];
@@ -302,7 +303,7 @@ namespace SLS
 				}
 			}
 
-			if(tabPage2!=null && dataGrid2.Focused)
+			if(tabPage2!=null && dataGrid2.ContainsFocus)
 			{
 				extfindform.mainform.tabControl1.SelectedIndex=1;		//заболевания
 
@@ -317,7 +318,7 @@ namespace SLS
 				extfindform.mainform.dataGrid2.BindingContext[extfindform.mainform.ds_pain.Tables[0]].Position=extfindform.mainform.ds_pain.Tables[0].DefaultView.Find(name);
 			}
 
-			if(tabPage3!=null && dataGrid3.Focused)
+			if(tabPage3!=null && dataGrid3.ContainsFocus)
 			{
 				extfindform.mainform.tabControl1.SelectedIndex=2;		//группы
 
