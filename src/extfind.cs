@@ -28,6 +28,7 @@ namespace SLS
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Label label3;
+		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem menuItem1;
 		private System.Windows.Forms.MenuItem menuItem2;
@@ -89,6 +90,7 @@ namespace SLS
 			this.label1 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();
 			this.label3 = new System.Windows.Forms.Label();
+			this.label4 = new System.Windows.Forms.Label();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.menuItem1 = new System.Windows.Forms.MenuItem();
 			this.menuItem2 = new System.Windows.Forms.MenuItem();
@@ -120,7 +122,14 @@ namespace SLS
 			this.label3.Location = new System.Drawing.Point(3, 108);
 			this.label3.Name = "label3";
 			this.label3.Size = new System.Drawing.Size(114, 16);
-			this.label3.Text = "Группы";
+			this.label3.Text = "Группы: названия";
+			// 
+			// label4
+			// 
+			this.label4.Location = new System.Drawing.Point(123, 108);
+			this.label4.Name = "label4";
+			this.label4.Size = new System.Drawing.Size(114, 16);
+			this.label4.Text = "Группы: описания";
 			// 
 			// checkBox1
 			// 
@@ -161,7 +170,7 @@ namespace SLS
 			this.checkBox5.Name = "checkBox5";
 			this.checkBox5.Size = new System.Drawing.Size(114, 20);
 			this.checkBox5.TabIndex = 5;
-			this.checkBox5.Text = "глава: название";
+			this.checkBox5.Text = "глава";
 			// 
 			// checkBox6
 			// 
@@ -169,7 +178,7 @@ namespace SLS
 			this.checkBox6.Name = "checkBox6";
 			this.checkBox6.Size = new System.Drawing.Size(114, 20);
 			this.checkBox6.TabIndex = 6;
-			this.checkBox6.Text = "глава: описание";
+			this.checkBox6.Text = "глава";
 			// 
 			// checkBox8
 			// 
@@ -177,7 +186,7 @@ namespace SLS
 			this.checkBox8.Name = "checkBox8";
 			this.checkBox8.Size = new System.Drawing.Size(114, 20);
 			this.checkBox8.TabIndex = 7;
-			this.checkBox8.Text = "раздел: название";
+			this.checkBox8.Text = "раздел";
 			// 
 			// checkBox7
 			// 
@@ -185,7 +194,7 @@ namespace SLS
 			this.checkBox7.Name = "checkBox7";
 			this.checkBox7.Size = new System.Drawing.Size(114, 20);
 			this.checkBox7.TabIndex = 8;
-			this.checkBox7.Text = "раздел: описание";
+			this.checkBox7.Text = "раздел";
 			// 
 			// checkBox10
 			// 
@@ -193,7 +202,7 @@ namespace SLS
 			this.checkBox10.Name = "checkBox10";
 			this.checkBox10.Size = new System.Drawing.Size(114, 20);
 			this.checkBox10.TabIndex = 9;
-			this.checkBox10.Text = "пункт: название";
+			this.checkBox10.Text = "пункт";
 			// 
 			// checkBox9
 			// 
@@ -201,7 +210,7 @@ namespace SLS
 			this.checkBox9.Name = "checkBox9";
 			this.checkBox9.Size = new System.Drawing.Size(114, 20);
 			this.checkBox9.TabIndex = 10;
-			this.checkBox9.Text = "пункт: описание";
+			this.checkBox9.Text = "пункт";
 			// 
 			// mainMenu1
 			// 
@@ -226,6 +235,7 @@ namespace SLS
 			this.Controls.Add(this.label1);
 			this.Controls.Add(this.label2);
 			this.Controls.Add(this.label3);
+			this.Controls.Add(this.label4);
 			this.Controls.Add(this.checkBox1);
 			this.Controls.Add(this.checkBox2);
 			this.Controls.Add(this.checkBox3);
