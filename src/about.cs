@@ -10,21 +10,9 @@ namespace SLS
 	/// </summary>
 	public class about : System.Windows.Forms.Form
 	{
-		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label label1;
 		public System.Windows.Forms.Label label2;
 
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
-		}
 		private void InitializeComponent()
 		{
 			this.label1 = new System.Windows.Forms.Label();

@@ -13,23 +13,10 @@ namespace SLS
 	/// </summary>
 	public class description : System.Windows.Forms.Form
 	{
-		private System.ComponentModel.IContainer components;
 		public System.Windows.Forms.TextBox textBox1;
-		private mainForm mainform;
 		public SqlCeDataAdapter da_preparat;
 		public DataSet ds_preparat;
 
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
-		}
 		private void InitializeComponent()
 		{
 			this.textBox1 = new System.Windows.Forms.TextBox();
@@ -65,7 +52,6 @@ namespace SLS
 
 		public description(mainForm sender)
 		{
-			mainform=sender;
 			Cursor.Current=Cursors.WaitCursor;
 			InitializeComponent();
 			da_preparat = new SqlCeDataAdapter("SELECT rustitle,lattitle,description FROM preparat where number=@key",sender.cn);

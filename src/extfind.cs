@@ -13,7 +13,6 @@ namespace SLS
 	public class extfind : System.Windows.Forms.Form
 	{
 		public mainForm mainform;
-		private System.ComponentModel.IContainer components;
 		public System.Windows.Forms.TextBox findtext;
 		public System.Windows.Forms.CheckBox checkBox1;
 		public System.Windows.Forms.CheckBox checkBox2;
@@ -63,17 +62,6 @@ namespace SLS
 			Hide();
 		}
 
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
-		}
 		private void InitializeComponent()
 		{
 			this.findtext = new System.Windows.Forms.TextBox();

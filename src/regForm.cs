@@ -13,7 +13,6 @@ namespace SLS
 	public class regForm : System.Windows.Forms.Form
 	{
 		private mainForm mainform;
-		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label label1;
 		public System.Windows.Forms.TextBox textBox1;
 		private System.Windows.Forms.Label label2;
@@ -58,17 +57,6 @@ namespace SLS
 			Close();
 		}
 
-		protected override void Dispose( bool disposing )
-		{
-			if( disposing )
-			{
-				if (components != null) 
-				{
-					components.Dispose();
-				}
-			}
-			base.Dispose( disposing );
-		}
 		private void InitializeComponent()
 		{
 			this.label1 = new System.Windows.Forms.Label();
