@@ -825,8 +825,10 @@ namespace SLS
 			System.Data.DataRowView rowView = (DataRowView)cm.Current;
 			System.Data.DataRow row = rowView.Row;
 			// Column 0 of the disease row feeds @panenumber. Clear comes first so that Fill does
-			// not add to the previous disease's rows.
+			// not add to the previous disease's rows; the medicine grid goes back to its first row
+			// before it, as the new list starts there.
 			da_painref.SelectCommand.Parameters[0].Value = row[0];
+			if (dataGrid3.CurrentRowIndex>0) dataGrid3.CurrentRowIndex=0;
 			ds_painref.Clear();
 			da_painref.Fill(ds_painref, "preparat");
 			dataGrid2.Select(dataGrid2.CurrentRowIndex);
@@ -934,8 +936,9 @@ namespace SLS
 			}
 			// The medicine table carries RazdelNumber, ChapterNumber and PointNumber, so one query
 			// serves every level. Clear before Fill keeps rows from an earlier node out of the
-			// grid.
+			// grid, which goes back to its first row first.
 			da_preparat_group.SelectCommand.CommandText = "SELECT preparat.number,preparat.rustitle as title,preparat.lattitle FROM preparat where " + s2;
+			if (dataGrid4.CurrentRowIndex>0) dataGrid4.CurrentRowIndex=0;
 			ds_preparat_group.Clear();
 			da_preparat_group.Fill(ds_preparat_group, "preparat");
 			if (dataGrid4.CurrentRowIndex>=0) dataGrid4.Select(dataGrid4.CurrentRowIndex);

@@ -79,6 +79,32 @@ namespace SLS.Tests
 		}
 
 		[Fact]
+		public void ChoosingAnotherDiseaseOrGroupAfterALaterMedicineShowsItsMedicinesFromTheFirst()
+		{
+			using (mainForm main = App.Start())
+			{
+				main.tabControl1.SelectedIndex = 1;
+				DataGrid medicines = App.Get<DataGrid>(main, "dataGrid3");
+				App.Choose(main.dataGrid2, main.ds_pain.Tables[0], "Артериальная гипертензия");
+				medicines.CurrentRowIndex = 3;
+				App.Choose(main.dataGrid2, main.ds_pain.Tables[0], "Ангина");
+				Assert.Equal(0, medicines.CurrentRowIndex);
+				Assert.Equal("Азитромицин", App.Current(medicines, main.ds_painref.Tables[0], "title"));
+
+				main.tabControl1.SelectedIndex = 2;
+				DataGrid group = App.Get<DataGrid>(main, "dataGrid4");
+				main.treeView1.SelectedNode = main.treeView1.Nodes[1].Nodes[1].Nodes[0];
+				Assert.Equal("Ингибиторы АПФ", main.treeView1.SelectedNode.Text);
+				group.CurrentRowIndex = 3;
+				main.treeView1.SelectedNode = main.treeView1.Nodes[2].Nodes[1];
+				Assert.Equal("Снотворные средства", main.treeView1.SelectedNode.Text);
+				Assert.Equal(0, group.CurrentRowIndex);
+				Assert.Equal("Диазепам", App.Current(group, main.ds_preparat_group.Tables[0], "title"));
+				Assert.Equal(6, main.ds_preparat_group.Tables[0].Rows.Count);
+			}
+		}
+
+		[Fact]
 		public void GroupDescriptionShowsOnlyForGroupsThatHaveOne()
 		{
 			using (mainForm main = App.Start())
