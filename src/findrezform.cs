@@ -290,9 +290,9 @@ namespace SLS
 				DataRow r=CurRow.Row;
 				string id=r[0].ToString();
 				string w=r[2].ToString();
-				extfindform.mainform.locate_by_number(id);
 				// comboBox1 is moved between indices 0 and 1 to match where the name was found.
-				// Any other index is left untouched.
+				// Any other index is left untouched. The medicine is located after that, in the
+				// list of the names it now shows.
 				if(w=="латинское")
 				{
 					if(extfindform.mainform.comboBox1.SelectedIndex==0) extfindform.mainform.comboBox1.SelectedIndex=1;
@@ -301,6 +301,7 @@ namespace SLS
 				{
 					if(extfindform.mainform.comboBox1.SelectedIndex==1) extfindform.mainform.comboBox1.SelectedIndex=0;
 				}
+				extfindform.mainform.locate_by_number(id);
 			}
 
 			if(tabPage2!=null && dataGrid2.ContainsFocus)
@@ -313,6 +314,8 @@ namespace SLS
 				// Column 1 is the disease title.
 				string name=r[1].ToString();
 
+				// The old row's highlight goes first, as in the main window's quick search.
+				extfindform.mainform.dataGrid2.UnSelect(extfindform.mainform.dataGrid2.CurrentRowIndex);
 				// DefaultView.Find searches the view's Sort key and returns -1 when there is no
 				// match. The name is only located if that view is sorted by title.
 				extfindform.mainform.dataGrid2.BindingContext[extfindform.mainform.ds_pain.Tables[0]].Position=extfindform.mainform.ds_pain.Tables[0].DefaultView.Find(name);

@@ -63,6 +63,7 @@ namespace SLS.Tests
 				Assert.Equal(1, main.tabControl1.SelectedIndex);
 				Assert.Equal("Стенокардия", App.Current(main.dataGrid2, main.ds_pain.Tables[0], "title"));
 				Assert.Equal(4, main.ds_painref.Tables[0].Rows.Count);
+				Assert.False(main.dataGrid2.IsSelected(0));
 				Assert.False(main.FindForm.Visible);
 
 				Search(main, "стенокард", JumpTo(2, "ds_glava", "Антиангинальные средства"));
@@ -74,6 +75,11 @@ namespace SLS.Tests
 				Assert.Equal(0, main.tabControl1.SelectedIndex);
 				Assert.Equal(1, main.comboBox1.SelectedIndex);
 				Assert.Equal("Aspirinum", App.Current(App.Get<DataGrid>(main, "dataGrid1"), main.ds_preparat.Tables[0], "lattitle"));
+
+				// From the Latin list, a medicine that has no Latin name is reached by its Russian one.
+				Search(main, "феназ", JumpTo(0, "ds_preparat", "Феназепам"));
+				Assert.Equal(0, main.comboBox1.SelectedIndex);
+				Assert.Equal("Феназепам", App.Current(App.Get<DataGrid>(main, "dataGrid1"), main.ds_preparat.Tables[0], "title"));
 			}
 		}
 
