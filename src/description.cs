@@ -58,11 +58,16 @@ namespace SLS
 			da_preparat.SelectCommand.Parameters.AddWithValue("@key", sender.p_key);
 			ds_preparat = new DataSet();
 			da_preparat.Fill(ds_preparat, "preparat");
-			System.Data.DataRow row = ds_preparat.Tables[0].Rows[0];
-			// The Latin name has a line of its own only when the medicine has one.
-			textBox1.Text=row["RusTitle"].ToString()+"\r\n";
-			if(row["LatTitle"].ToString()!="") textBox1.Text+=row["LatTitle"].ToString()+"\r\n";
-			textBox1.Text+="\r\n"+row["Description"].ToString();
+			// The blank last line of a list, where the grid adds a row, has no number and finds no
+			// medicine; the window then stays empty.
+			if(ds_preparat.Tables[0].Rows.Count>0)
+			{
+				System.Data.DataRow row = ds_preparat.Tables[0].Rows[0];
+				// The Latin name has a line of its own only when the medicine has one.
+				textBox1.Text=row["RusTitle"].ToString()+"\r\n";
+				if(row["LatTitle"].ToString()!="") textBox1.Text+=row["LatTitle"].ToString()+"\r\n";
+				textBox1.Text+="\r\n"+row["Description"].ToString();
+			}
 
 			Cursor.Current=Cursors.Default;
 		}

@@ -292,7 +292,8 @@ namespace SLS
 				string w=r[2].ToString();
 				// comboBox1 is moved between indices 0 and 1 to match where the name was found.
 				// Any other index is left untouched. The medicine is located after that, in the
-				// list of the names it now shows.
+				// list of the names it now shows; the blank last line, where the grid adds a row,
+				// has no number to locate.
 				if(w=="латинское")
 				{
 					if(extfindform.mainform.comboBox1.SelectedIndex==0) extfindform.mainform.comboBox1.SelectedIndex=1;
@@ -301,7 +302,7 @@ namespace SLS
 				{
 					if(extfindform.mainform.comboBox1.SelectedIndex==1) extfindform.mainform.comboBox1.SelectedIndex=0;
 				}
-				extfindform.mainform.locate_by_number(id);
+				if(id!="") extfindform.mainform.locate_by_number(id);
 			}
 
 			if(tabPage2!=null && dataGrid2.ContainsFocus)

@@ -105,6 +105,17 @@ namespace SLS.Tests
 		}
 
 		[Fact]
+		public void BlankLastLineOfAListOpensAnEmptyDescription()
+		{
+			using (mainForm main = App.Start())
+			{
+				main.tabControl1.SelectedIndex = 1;
+				App.Get<DataGrid>(main, "dataGrid3").CurrentCell = new DataGridCell(3, 0);
+				Assert.Equal(new[] { "Описание\n" }, App.Modal(() => App.Click(main, "menuItem6_Click")));
+			}
+		}
+
+		[Fact]
 		public void GroupDescriptionShowsOnlyForGroupsThatHaveOne()
 		{
 			using (mainForm main = App.Start())

@@ -80,6 +80,16 @@ namespace SLS.Tests
 				Search(main, "феназ", JumpTo(0, "ds_preparat", "Феназепам"));
 				Assert.Equal(0, main.comboBox1.SelectedIndex);
 				Assert.Equal("Феназепам", App.Current(App.Get<DataGrid>(main, "dataGrid1"), main.ds_preparat.Tables[0], "title"));
+
+				// The blank last line of the results has no medicine to jump to.
+				Search(main, "феназ", delegate(Form results)
+				{
+					DataGrid grid = App.Get<DataGrid>(results, "dataGrid1");
+					grid.Focus();
+					grid.CurrentCell = new DataGridCell(App.Get<DataSet>(results, "ds_preparat").Tables[0].Rows.Count, 0);
+					App.Click(results, "menuItem1_Click");
+				});
+				Assert.Equal("Феназепам", App.Current(App.Get<DataGrid>(main, "dataGrid1"), main.ds_preparat.Tables[0], "title"));
 			}
 		}
 
