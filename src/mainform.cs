@@ -794,6 +794,9 @@ namespace SLS
 			if (fndRows.GetUpperBound(0) >= 0 ) 
 				dataGrid1.BindingContext[ds_preparat.Tables[0]].Position = ds_preparat.Tables[0].DefaultView.Find(((object)fndRows[0][Col]).ToString());
 			dataGrid1.Select(dataGrid1.CurrentRowIndex);
+			// Under Mono a grid that scrolls to its current row puts the focus in its cell editor;
+			// it comes back here, so the next letters go on with the search.
+			textBox1.Focus();
             Cursor.Current = Cursors.Default;
 		}
 		public void locate_by_number(string key)
@@ -816,6 +819,7 @@ namespace SLS
 			if (fndRows.GetUpperBound(0) >= 0 ) 
 				dataGrid2.BindingContext[ds_pain.Tables[0]].Position = ds_pain.Tables[0].DefaultView.Find(((object)fndRows[0]["Title"]).ToString());
 			dataGrid2.Select(dataGrid2.CurrentRowIndex);
+			textBox2.Focus();
             Cursor.Current = Cursors.Default;
 		}
 

@@ -36,6 +36,11 @@ namespace SLS.Tests
 				Assert.Equal("Амлодипин", App.Current(grid, table, "title"));
 				find.Text = "капт";
 				Assert.Equal("Каптоприл", App.Current(grid, table, "title"));
+				// Where the list scrolls to the match, the next letters still go to the search box.
+				find.Focus();
+				find.Text = "цит";
+				Assert.Equal("Цитрамон", App.Current(grid, table, "title"));
+				Assert.True(find.Focused);
 				main.comboBox1.SelectedIndex = 1;
 				find.Text = "";
 				find.Text = "am";
