@@ -536,7 +536,7 @@ namespace SLS
             cn.Open();
             
             da_preparat = new System.Data.SqlServerCe.SqlCeDataAdapter(scon, cn);
-            System.Data.SqlServerCe.SqlCeCommandBuilder setdataset = new SqlCeCommandBuilder(da_preparat);
+            new SqlCeCommandBuilder(da_preparat);
             ds_preparat = new DataSet();
             da_preparat.Fill(ds_preparat, "preparat");
             dataGrid1.DataSource = ds_preparat.Tables[0];
@@ -579,12 +579,10 @@ namespace SLS
             // current disease number on the next line's call.
             da_painref = new System.Data.SqlServerCe.SqlCeDataAdapter(accon, cn);
             da_painref.SelectCommand.Parameters.Add("@panenumber", SqlDbType.BigInt).Value = 0;
-            object sender = null;
-            EventArgs e = EventArgs.Empty;
             ds_painref = new DataSet();
             // This fills ds_painref for the current disease, which creates Tables[0]. It must run
             // before the grid is bound below.
-            dataGrid2_CurrentCellChanged(sender, e);
+            dataGrid2_CurrentCellChanged(null, EventArgs.Empty);
             dataGrid3.DataSource = ds_painref.Tables[0];
 
             dtable = new DataGridTableStyle();
@@ -623,13 +621,12 @@ namespace SLS
             da_preparat_group = new System.Data.SqlServerCe.SqlCeDataAdapter(@"SELECT preparat.number,preparat.rustitle as title,preparat.lattitle FROM preparat where 1<>1", cn);
             ds_preparat_group = new DataSet();
 
-            System.Windows.Forms.TreeViewEventArgs e2 = null;
             Cursor.Current = Cursors.WaitCursor;
             CreateNodesOfRazdel();
             // Needs at least one razdel row. The AfterSelect call below fills ds_preparat_group,
             // so it must come before dataGrid4 is bound.
             treeView1.SelectedNode = treeView1.Nodes[0];
-            this.treeView1_AfterSelect(sender, e2);
+            this.treeView1_AfterSelect(null, null);
 
             Cursor.Current = Cursors.WaitCursor;
             dataGrid4.DataSource = ds_preparat_group.Tables[0];
@@ -672,12 +669,12 @@ namespace SLS
             TreeNode myNode;
             foreach (DataRowView dr in myDataView)
             {
-                myNode = treeView1.Nodes.Add(((object)dr["Title"]).ToString());
-                myNode.Tag = int.Parse(((object)dr["Number"]).ToString());
+                myNode = treeView1.Nodes.Add(dr["Title"].ToString());
+                myNode.Tag = int.Parse(dr["Number"].ToString());
                 myNode.ImageIndex = 3;
                 myNode.SelectedImageIndex = 2;
-                if (int.Parse(((object)dr["desc_"]).ToString()) == 1) myNode.SelectedImageIndex = 4;
-                CreateNodesOfChapter(int.Parse(((object)dr["Number"]).ToString()), myNode);
+                if (int.Parse(dr["desc_"].ToString()) == 1) myNode.SelectedImageIndex = 4;
+                CreateNodesOfChapter(int.Parse(dr["Number"].ToString()), myNode);
             }
         }
         public void CreateNodesOfChapter(int iParent, TreeNode pNode)
@@ -688,12 +685,12 @@ namespace SLS
             myDataView.Sort = "Title";
             foreach (DataRowView dr in myDataView)
             {
-                TreeNode myNode = pNode.Nodes.Add(((object)dr["Title"]).ToString());
-                myNode.Tag = int.Parse(((object)dr["ChapterNumber"]).ToString());
+                TreeNode myNode = pNode.Nodes.Add(dr["Title"].ToString());
+                myNode.Tag = int.Parse(dr["ChapterNumber"].ToString());
                 myNode.ImageIndex = 0;
                 myNode.SelectedImageIndex = 2;
-                if (int.Parse(((object)dr["desc_"]).ToString()) == 1) myNode.SelectedImageIndex = 4;
-                CreateNodesOfPoint(int.Parse(((object)dr["ChapterNumber"]).ToString()), myNode);
+                if (int.Parse(dr["desc_"].ToString()) == 1) myNode.SelectedImageIndex = 4;
+                CreateNodesOfPoint(int.Parse(dr["ChapterNumber"].ToString()), myNode);
             }
         }
         public void CreateNodesOfPoint(int iParent, TreeNode pNode)
@@ -704,11 +701,11 @@ namespace SLS
             myDataView.Sort = "Title";
             foreach (DataRowView dr in myDataView)
             {
-                TreeNode myNode = pNode.Nodes.Add(((object)dr["Title"]).ToString());
-                myNode.Tag = int.Parse(((object)dr["PointNumber"]).ToString());
+                TreeNode myNode = pNode.Nodes.Add(dr["Title"].ToString());
+                myNode.Tag = int.Parse(dr["PointNumber"].ToString());
                 myNode.ImageIndex = 1;
                 myNode.SelectedImageIndex = 2;
-                if (int.Parse(((object)dr["desc_"]).ToString()) == 1) myNode.SelectedImageIndex = 4;
+                if (int.Parse(dr["desc_"].ToString()) == 1) myNode.SelectedImageIndex = 4;
             }
         }
 
@@ -770,7 +767,7 @@ namespace SLS
                 dataGrid1.TableStyles[0].GridColumnStyles[0].MappingName = "LatTitle";
                 ds_preparat.Tables[0].DefaultView.Sort = "LatTitle";
                 // Rows without a Latin name are hidden while Latin names are shown.
-                ds_preparat.Tables[0].DefaultView.RowFilter = "not ["+"LatTitle"+"] is null";
+                ds_preparat.Tables[0].DefaultView.RowFilter = "not [LatTitle] is null";
                 if (t2 != "") dataGrid1.BindingContext[ds_preparat.Tables[0]].Position = ds_preparat.Tables[0].DefaultView.Find(t2);
             }
             // A new MappingName alone does not rebind the column under Mono: it reads the column
@@ -792,7 +789,7 @@ namespace SLS
 			// one of the equal rows.
 			DataRow[] fndRows=ds_preparat.Tables[0].Select(Col+ " Like '"+EscapeLikeValue(textBox1.Text)+"%'", Col);
 			if (fndRows.GetUpperBound(0) >= 0 ) 
-				dataGrid1.BindingContext[ds_preparat.Tables[0]].Position = ds_preparat.Tables[0].DefaultView.Find(((object)fndRows[0][Col]).ToString());
+				dataGrid1.BindingContext[ds_preparat.Tables[0]].Position = ds_preparat.Tables[0].DefaultView.Find(fndRows[0][Col].ToString());
 			dataGrid1.Select(dataGrid1.CurrentRowIndex);
 			// Under Mono a grid that scrolls to its current row puts the focus in its cell editor;
 			// it comes back here, so the next letters go on with the search.
@@ -807,7 +804,7 @@ namespace SLS
 			// key is put straight into the filter, so it must be numeric text.
 			DataRow[] fndRows=ds_preparat.Tables[0].Select("Number="+key, Col);
 			if (fndRows.GetUpperBound(0) >= 0 ) 
-				dataGrid1.BindingContext[ds_preparat.Tables[0]].Position = ds_preparat.Tables[0].DefaultView.Find(((object)fndRows[0][Col]).ToString());
+				dataGrid1.BindingContext[ds_preparat.Tables[0]].Position = ds_preparat.Tables[0].DefaultView.Find(fndRows[0][Col].ToString());
 			dataGrid1.Select(dataGrid1.CurrentRowIndex);
 		}
 
@@ -817,7 +814,7 @@ namespace SLS
 			dataGrid2.UnSelect(dataGrid2.CurrentRowIndex);
 			DataRow[] fndRows=ds_pain.Tables[0].Select("Title Like '"+EscapeLikeValue(textBox2.Text)+"%'", "Title");
 			if (fndRows.GetUpperBound(0) >= 0 ) 
-				dataGrid2.BindingContext[ds_pain.Tables[0]].Position = ds_pain.Tables[0].DefaultView.Find(((object)fndRows[0]["Title"]).ToString());
+				dataGrid2.BindingContext[ds_pain.Tables[0]].Position = ds_pain.Tables[0].DefaultView.Find(fndRows[0]["Title"].ToString());
 			dataGrid2.Select(dataGrid2.CurrentRowIndex);
 			textBox2.Focus();
             Cursor.Current = Cursors.Default;
@@ -865,7 +862,7 @@ namespace SLS
 			System.Data.DataRowView rowView = (DataRowView)cm.Current;
 			System.Data.DataRow row = rowView.Row;
 			// p_key is assigned before description is constructed with this form.
-			p_key=((object)row[0]).ToString();
+			p_key=row[0].ToString();
 
 			description descrForm = new description(this);
 			descrForm.ShowDialog();
@@ -907,7 +904,7 @@ namespace SLS
 				CurrencyManager cm = (CurrencyManager)dataGrid3.BindingContext[ds_painref.Tables[0]];
 				System.Data.DataRowView rowView = (DataRowView)cm.Current;
 				System.Data.DataRow row = rowView.Row;
-				p_key=((object)row[0]).ToString();
+				p_key=row[0].ToString();
 			
 				description descrForm = new description(this);
 				descrForm.ShowDialog();
@@ -926,17 +923,17 @@ namespace SLS
 			else
 				if (treeView1.SelectedNode.ImageIndex == 3) //razdel
 			{
-				s2 = "RazdelNumber=" + ((object)treeView1.SelectedNode.Tag).ToString();
+				s2 = "RazdelNumber=" + treeView1.SelectedNode.Tag.ToString();
 			}
 			else
 				if (treeView1.SelectedNode.ImageIndex == 0) //chapter
 			{
-				s2 = "ChapterNumber=" + ((object)treeView1.SelectedNode.Tag).ToString();
+				s2 = "ChapterNumber=" + treeView1.SelectedNode.Tag.ToString();
 			}
 			else
 				if (treeView1.SelectedNode.ImageIndex == 1) //point
 			{
-				s2 = "PointNumber=" + ((object)treeView1.SelectedNode.Tag).ToString();
+				s2 = "PointNumber=" + treeView1.SelectedNode.Tag.ToString();
 			}
 			// The medicine table carries RazdelNumber, ChapterNumber and PointNumber, so one query
 			// serves every level. Clear before Fill keeps rows from an earlier node out of the
@@ -957,7 +954,7 @@ namespace SLS
 				CurrencyManager cm = (CurrencyManager)dataGrid4.BindingContext[ds_preparat_group.Tables[0]];
 				System.Data.DataRowView rowView = (DataRowView)cm.Current;
 				System.Data.DataRow row = rowView.Row;
-				p_key=((object)row[0]).ToString();
+				p_key=row[0].ToString();
 			
 				description descrForm = new description(this);
 				descrForm.ShowDialog();
@@ -1079,13 +1076,13 @@ namespace SLS
 			CurrencyManager cm = (CurrencyManager)dataGrid1.BindingContext[ds_preparat.Tables[0]];
 			System.Data.DataRowView rowView = (DataRowView)cm.Current;
 			System.Data.DataRow row = rowView.Row;
-			p_key=((object)row[0]).ToString();
+			p_key=row[0].ToString();
 			
 
 
 
 			// Needs a selected node. The form is shown only when its textBox1 received text.
-			glava_description descrForm = new glava_description(this, treeView1.SelectedNode.ImageIndex, ((object)treeView1.SelectedNode.Tag).ToString());
+			glava_description descrForm = new glava_description(this, treeView1.SelectedNode.ImageIndex, treeView1.SelectedNode.Tag.ToString());
 			if (descrForm.textBox1.Text != "")
 			{
 				descrForm.ShowDialog();
