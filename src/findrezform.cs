@@ -332,12 +332,12 @@ namespace SLS
 				string num,where;
 				// Default 3 covers "глава" rows from razdel. These type codes match the idx values
 				// used by glava_description.
-				int ttt=3;
+				int type=3;
 				num=r[0].ToString();
 				where=r[2].ToString();
-				if(where=="раздел")ttt=0;
-				else if(where=="пункт") ttt=1;
-				this.findnode(ttt, num, null);
+				if(where=="раздел")type=0;
+				else if(where=="пункт") type=1;
+				this.findnode(type, num, null);
 			}
 			// Closes the dialog even when no grid had focus.
 			DialogResult=DialogResult.Yes;

@@ -85,10 +85,10 @@ namespace SLS
 			da_preparat.SelectCommand.Parameters.AddWithValue("@key", key);
 			ds_preparat = new DataSet();
 			da_preparat.Fill(ds_preparat, "preparat");
-			System.Data.DataRow[] row = ds_preparat.Tables[0].Select();
+			System.Data.DataRow[] rows = ds_preparat.Tables[0].Select();
 			// Requires key to exist in the chosen table, since the first row is read without a
 			// check.
-			textBox1.Text=row[0]["Description"].ToString();
+			textBox1.Text=rows[0]["Description"].ToString();
 
 			Cursor.Current=Cursors.Default;
 		}
