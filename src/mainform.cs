@@ -576,7 +576,7 @@ namespace SLS
 
 
             // The second query must declare @panenumber. The 0 assigned here is replaced with the
-            // current disease number on the next line's call.
+            // current disease number by the dataGrid2_CurrentCellChanged call below.
             da_painref = new System.Data.SqlServerCe.SqlCeDataAdapter(accon, cn);
             da_painref.SelectCommand.Parameters.Add("@panenumber", SqlDbType.BigInt).Value = 0;
             ds_painref = new DataSet();
